@@ -28,15 +28,18 @@ namespace HeliChase.Tests
             {
                 // The Exit area is inert on the about page, and Escape leaves the page instead of
                 // the game; only the last Escape, on the menu, closes the window.
+                bool reached = false;
                 var script = new Script(game).Click(155, 305)
                                              .Click(115, 390)
                                              .Hold("Escape")
                                              .Click(155, 305)
                                              .Click(670, 400)
+                                             .Then(() => reached = true)
                                              .Hold("Escape")
                                              .Wait(30)
                                              .Run();
 
+                Assert.True(reached);
                 Assert.False(script.Ended);
                 Assert.Null(game.Player);
             }
