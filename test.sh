@@ -13,4 +13,17 @@ fi
 ln -sf "$(command -v ffprobe)" /usr/local/bin/mgcb-ffprobe
 ln -sf "$(command -v ffmpeg)" /usr/local/bin/mgcb-ffmpeg
 
-ALSOFT_DRIVERS=null xvfb-run -a -s "-screen 0 1024x768x24" dotnet test tests
+# MonoGame starts SDL, OpenGL and OpenAL well only once in a process, so each test runs in a
+# process of its own, on a display of its own.
+dotnet build tests
+passed=0
+failed=0
+for test in $(dotnet test tests --no-build --list-tests | sed -n 's/^    //p'); do
+    if ALSOFT_DRIVERS=null xvfb-run -a -s "-screen 0 1024x768x24" dotnet test tests --no-build --filter "FullyQualifiedName=$test"; then
+        passed=$((passed + 1))
+    else
+        failed=$((failed + 1))
+    fi
+done
+echo "$passed passed, $failed failed"
+[ "$failed" -eq 0 ]

@@ -13,15 +13,12 @@ namespace HeliChase.Tests
         private static readonly GameTime frame = new GameTime(TimeSpan.Zero, TimeSpan.FromSeconds(1 / 60.0));
 
         /// <summary>
-        /// A game with its content loaded and a new game started, as the New Game area does. Its
-        /// sound is off: MonoGame does not start OpenAL again in a process where a game was
-        /// disposed.
+        /// A game with its content loaded and a new game started, as the New Game area does.
         /// </summary>
         private static HeliChase Playing()
         {
             var game = Script.NewGame();
             game.RunOneFrame();
-            game.Sound = false;
             game.ChangeGameState(GameState.Game);
             return game;
         }
@@ -46,8 +43,7 @@ namespace HeliChase.Tests
             using (var game = Script.NewGame())
             {
                 float x = 0, y = 0;
-                new Script(game).Then(() => game.Sound = false)
-                                .Click(135, 205)
+                new Script(game).Click(135, 205)
                                 .Then(() => { x = game.Player.X; y = game.Player.Y; })
                                 .Hold("Right", 20)
                                 .Hold("Down", 60)
@@ -123,8 +119,7 @@ namespace HeliChase.Tests
             using (var game = Script.NewGame())
             {
                 // Escape closes the window only from the menu.
-                var script = new Script(game).Then(() => game.Sound = false)
-                                             .Click(135, 205)
+                var script = new Script(game).Click(135, 205)
                                              .Wait(20)
                                              .Then(() => game.Player.Health = 0, 200)
                                              .Hold("Escape")

@@ -2,12 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
-using System.Runtime.InteropServices;
 using System.Threading;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
 using Xunit;
 
-// The entity classes share static fields, so one game runs at a time.
+// The entity classes share static fields, so one game runs at a time. MonoGame starts SDL, OpenGL
+// and OpenAL well only once in a process, so test.sh runs each test in a process of its own.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace HeliChase.Tests
@@ -15,31 +16,27 @@ namespace HeliChase.Tests
     /// <summary>
     /// Runs the game as Program does and, between its frames, works the X display's mouse and
     /// keyboard through xdotool as a player would. Each step is followed by some frames, so the
-    /// game reads the change; after the last step the script ends the run itself.
+    /// game reads the change; after the last step the script ends the run itself. Frames are
+    /// counted as they are drawn, since a slow frame can run several updates on one read of the
+    /// input.
     /// </summary>
-    class Script : GameComponent
+    class Script : DrawableGameComponent
     {
         private static readonly string dataHome = Directory.CreateTempSubdirectory().FullName;
 
         /// <summary>
-        /// MonoGame keeps the GL entry points of the first game for the next ones, while SDL unloads
-        /// the GL library when a game ends; over EGL, with libGL held loaded, those entry points stay
-        /// good, so many games can run one after another in this process. The test's own thread
-        /// runs the game loop, so the pool gets threads to spare for the accelerometer's timer.
+        /// The test's own thread runs the game loop, so the pool gets threads to spare for the
+        /// accelerometer's timer.
         /// </summary>
         static Script()
         {
-            setenv("SDL_VIDEO_X11_FORCE_EGL", "1", 1);
-            NativeLibrary.Load("libGL.so.1");
             ThreadPool.SetMinThreads(8, 8);
         }
 
-        [DllImport("libc")]
-        private static extern int setenv(string name, string value, int overwrite);
-
-        private readonly Queue<(Action action, int frames)> steps = new Queue<(Action, int)>();
+        private readonly Queue<(Action action, Func<bool> seen, int frames)> steps = new Queue<(Action, Func<bool>, int)>();
+        private Func<bool> seen = () => true;
         // Lets the window come up before the first step.
-        private int wait = 30;
+        private int wait = 30, late;
 
         /// <summary>
         /// True when the game did not exit by itself, so the script had to end the run.
@@ -65,17 +62,24 @@ namespace HeliChase.Tests
             game.Components.Add(this);
         }
 
+        /// <summary>
+        /// SDL reads the pointer's buttons anew only after the pointer moves, so the pointer is put
+        /// in place again after the press and after the release.
+        /// </summary>
         public Script Click(int x, int y)
         {
-            return Then(() => Xdotool("mousemove", X(x), Y(y), "mousedown", "1"), 5).Then(() => Xdotool("mouseup", "1"), 5);
+            return Then(() => Press(x, y, "mousedown", "1"), () => Mouse.GetState().LeftButton == ButtonState.Pressed, 3)
+                  .Then(() => Press(x, y, "mouseup", "1"), () => Mouse.GetState().LeftButton == ButtonState.Released, 3);
         }
 
         /// <summary>
         /// Holds a key for some frames, with the pointer over the window so that it has the focus.
         /// </summary>
-        public Script Hold(string key, int frames = 5)
+        public Script Hold(string key, int frames = 3)
         {
-            return Then(() => Xdotool("mousemove", X(Const.WIDTH / 2), Y(Const.HEIGHT / 2), "keydown", key), frames).Then(() => Xdotool("keyup", key), 5);
+            Keys k = Enum.Parse<Keys>(key);
+            return Then(() => Press(Const.WIDTH / 2, Const.HEIGHT / 2, "keydown", key), () => Keyboard.GetState().IsKeyDown(k), frames)
+                  .Then(() => Xdotool("keyup", key), () => Keyboard.GetState().IsKeyUp(k), 3);
         }
 
         public Script Wait(int frames)
@@ -85,7 +89,16 @@ namespace HeliChase.Tests
 
         public Script Then(Action action, int frames = 1)
         {
-            steps.Enqueue((action, frames));
+            return Then(action, () => true, frames);
+        }
+
+        /// <summary>
+        /// The frames are counted from the first frame that sees the step's input; a slow display
+        /// gets up to 600 frames to deliver it.
+        /// </summary>
+        private Script Then(Action action, Func<bool> seen, int frames)
+        {
+            steps.Enqueue((action, seen, frames));
             return this;
         }
 
@@ -95,9 +108,9 @@ namespace HeliChase.Tests
             return this;
         }
 
-        public override void Update(GameTime gameTime)
+        public override void Draw(GameTime gameTime)
         {
-            if (--wait > 0)
+            if ((!seen() && ++late < 600) || --wait > 0)
             {
                 return;
             }
@@ -111,17 +124,19 @@ namespace HeliChase.Tests
 
             var step = steps.Dequeue();
             step.action();
+            seen = step.seen;
             wait = step.frames;
+            late = 0;
         }
 
-        private string X(int x)
+        /// <summary>
+        /// Puts the pointer at x, y in the window and runs xdotool with the arguments.
+        /// </summary>
+        private static void Press(int x, int y, params string[] args)
         {
-            return (Game.Window.ClientBounds.X + x).ToString();
-        }
-
-        private string Y(int y)
-        {
-            return (Game.Window.ClientBounds.Y + y).ToString();
+            Mouse.SetPosition(x, y);
+            Xdotool(args);
+            Mouse.SetPosition(x, y);
         }
 
         private static void Xdotool(params string[] args)
