@@ -44,16 +44,11 @@ namespace HeliChase.Tests
         public bool Ended { get; private set; }
 
         /// <summary>
-        /// A new game with no settings, kept apart from the user's own.
+        /// A new game whose settings go to this process's own empty folder, apart from the user's.
         /// </summary>
         public static HeliChase NewGame()
         {
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", dataHome);
-            if (Directory.Exists(Path.Combine(dataHome, "HeliChase")))
-            {
-                Directory.Delete(Path.Combine(dataHome, "HeliChase"), true);
-            }
-
             return new HeliChase();
         }
 
