@@ -26,7 +26,7 @@ namespace HeliChase
         /// The 100 is always replaced from saved settings in LoadContent.
         /// </summary>
         int lastScore = 100, highScore;
-        bool about = false;
+        bool about = false, backDown;
         
         public MenuScreen(HeliChase game, SpriteBatch spriteBatch) : base(game, spriteBatch)
         {
@@ -108,8 +108,9 @@ namespace HeliChase
             }
 
             // The hardware back button leaves the about page first and only exits from the menu
-            // itself.
-            if (GamePad.GetState(PlayerIndex.One).Buttons.Back == ButtonState.Pressed)
+            // itself; only the first frame of a press counts, like a touch.
+            bool back = GamePad.GetState(PlayerIndex.One).Buttons.Back == ButtonState.Pressed;
+            if (back && !backDown)
             {
                 if (!about)
                 {
@@ -120,6 +121,7 @@ namespace HeliChase
                     about = false;
                 }
             }
+            backDown = back;
         }
 
         /// <summary>

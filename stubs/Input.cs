@@ -33,18 +33,14 @@ namespace Microsoft.Xna.Framework.Input
 {
     public static class GamePad
     {
-        private static bool wasDown;
-
         /// <summary>
-        /// Like the phone's Back key, one press of Escape shows as Back pressed in one call only.
+        /// Like the phone's Back key, Back shows as pressed in every call while Escape is held.
         /// </summary>
         public static GamePadState GetState(PlayerIndex playerIndex)
         {
             bool down = Keyboard.GetState().IsKeyDown(Keys.Escape);
-            bool pressed = down && !wasDown;
-            wasDown = down;
 
-            return new GamePadState(Vector2.Zero, Vector2.Zero, 0, 0, pressed ? Buttons.Back : 0);
+            return new GamePadState(Vector2.Zero, Vector2.Zero, 0, 0, down ? Buttons.Back : 0);
         }
     }
 }

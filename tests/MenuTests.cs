@@ -27,11 +27,12 @@ namespace HeliChase.Tests
             using (var game = Script.NewGame())
             {
                 // The Exit area is inert on the about page, and Escape leaves the page instead of
-                // the game; only the last Escape, on the menu, closes the window.
+                // the game, even when held for many frames; only the last Escape, on the menu,
+                // closes the window.
                 bool reached = false;
                 var script = new Script(game).Click(155, 305)
                                              .Click(115, 390)
-                                             .Hold("Escape")
+                                             .Hold("Escape", 20)
                                              .Click(155, 305)
                                              .Click(670, 400)
                                              .Then(() => reached = true)
