@@ -24,7 +24,9 @@ namespace HeliChase
         private Microsoft.Devices.Sensors.Accelerometer accelerometer;
         private Vector3 accCalibration = Vector3.Zero,
                         accLast = Vector3.Zero,
-                        accCurrent = Vector3.Zero;
+                        accCurrent = Vector3.Zero,
+                        accReading = Vector3.Zero;
+        private object accLock = new object();
         private bool accelActive;
         private float idleTime;
         private int width;
@@ -75,13 +77,16 @@ namespace HeliChase
 
         /// <summary>
         /// Runs on the sensor's thread; device X and Y are swapped to match the landscape screen.
+        /// Update takes the whole reading under the same lock.
         /// </summary>
         public void Accelerometer_CurrentValueChanged(object sender, SensorReadingEventArgs<AccelerometerReading> e)
         {
-
-            accCurrent.X = e.SensorReading.Acceleration.Y;
-            accCurrent.Y = e.SensorReading.Acceleration.X;
-            accCurrent.Z = e.SensorReading.Acceleration.Z;
+            lock (accLock)
+            {
+                accReading.X = e.SensorReading.Acceleration.Y;
+                accReading.Y = e.SensorReading.Acceleration.X;
+                accReading.Z = e.SensorReading.Acceleration.Z;
+            }
         }
 
         public override void Update(GameTime gameTime)
@@ -89,6 +94,11 @@ namespace HeliChase
             #region Accelerometer
             if (accelActive)
             {
+                lock (accLock)
+                {
+                    accCurrent = accReading;
+                }
+
                 // The first reading becomes the neutral pose, so tilt is measured from how the
                 // phone was held at start.
                 if (accCalibration == Vector3.Zero)
