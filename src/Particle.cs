@@ -1,3 +1,4 @@
+using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.GamerServices;
@@ -35,8 +36,9 @@ namespace HeliChase
             this.tail = tail;
             if (tail)
             {
-                // A tail holds 10 to 30 past positions; unused slots start at the origin.
+                // A tail holds 10 to 30 past positions; every slot starts at the spawn point.
                 pos = new Vector2[rnd.Next(10, 31)];
+                Array.Fill(pos, position);
             }
         }
 
