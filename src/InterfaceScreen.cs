@@ -31,7 +31,7 @@ namespace HeliChase
         public override void Draw()
         {
             // The bar is cropped to the health share; at 50 health half its width shows.
-            spriteBatch.Draw(healthBar, new Vector2(50, 450), new Rectangle(0, 0, healthBar.Width * game.Player.Health / 100, healthBar.Height), Color.White);
+            spriteBatch.Draw(healthBar, new Vector2(50, 450), new Rectangle(0, 0, healthBar.Width * game.Player.Health / Const.PLAYER_HEALTH, healthBar.Height), Color.White);
             int score = (int)game.score;
             // Drawn first in black 2 pixels down and right, then in white, to give the score a
             // shadow.

@@ -56,10 +56,10 @@ namespace HeliChase
 
         public Player(Vector2 position) : base(_texture, position, 1)
         {
-            health = 100;
+            health = Const.PLAYER_HEALTH;
             // The texture holds four frames side by side, so an 800-pixel strip gives 200-pixel
             // frames.
-            width = _texture.Width / 4;
+            width = _texture.Width / frames;
             accelerometer = new Microsoft.Devices.Sensors.Accelerometer();
             accelerometer.CurrentValueChanged += new EventHandler<SensorReadingEventArgs<AccelerometerReading>>(Accelerometer_CurrentValueChanged);
 
