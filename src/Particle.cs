@@ -23,7 +23,7 @@ namespace HeliChase
 
         public static Particle Create(Rectangle rec)
         {
-            return new Particle(rnd.NextDouble() > 0.85 ? true : false,
+            return new Particle(rnd.NextDouble() > 0.85,
                                 rnd.Next(10, 25) * 0.1f,
                                 new Vector2(rnd.Next(rec.Left, rec.Right),
                                             rnd.Next(rec.Top, rec.Bottom)),
