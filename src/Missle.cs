@@ -50,10 +50,10 @@ namespace HeliChase
             // Damage is 5 times scale, 9 to 15 health per hit.
             game.Player.Health -= (int)(5 * scale);
             
-            int f = (int)(1.5 * (scale + movement.Length()));
+            int slowdown = (int)(1.5 * (scale + movement.Length()));
             // Slowdown from size plus speed, for example 1.5 × (2 + 3) gives 7; the speed never
             // drops below zero.
-            game.speed = Math.Max(0, game.speed - f);
+            game.speed = Math.Max(0, game.speed - slowdown);
 
             if (game.Sound)
                 sound.Play();
